@@ -72,6 +72,8 @@ public class GameManager : MonoBehaviour {
 		{
 			if(player && player.hp <= 0)
 			{
+				playing = false;
+				StartCoroutine(End());
 			}
 			
 		}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Scene UI hub that finds GameManager and MenuSystemSub at Start and forwards on-screen messages.

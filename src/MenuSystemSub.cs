@@ -144,10 +144,9 @@ public class MenuSystemSub: MonoBehaviour {
 			default: break;
 		}
 		if (playing) {
-			// The integer division runs first. With a width of 250 and hpMax of 100, each hp is 2
-			// pixels, so full health is 200 wide. If hpMax is larger than the width, the bar has
-			// zero width.
-			objLive.width = status.hp * ( startBarHP/ status.hpMax );
+			// Multiplies before the integer division, so full health is the full width and half
+			// health half of it.
+			objLive.width = status.hp * startBarHP / status.hpMax;
 			objBomb.text = status.bombStore.ToString();
 			lblMoneyUI.text = "COINS : " + GC.money;
 			objWave.text = "WAVE : "+GM.Wave;
