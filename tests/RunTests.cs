@@ -24,6 +24,7 @@ public class RunTests : World {
 		go.SetActive(true);
 		Play(1);
 		player.ApplyDamage(500, Vector3.zero);
+		Assert.Equal(0, player.hp);
 		Play(3.9f);
 		Assert.Equal(1, fade.AlphaTo);
 		Assert.NotEqual("End", Application.loadedLevelName);
@@ -82,8 +83,8 @@ public class RunTests : World {
 		menu.Shoot();
 		Play(0.5f);
 		int left = Launcher().AmmoIn;
-		Assert.InRange(left, 20, 29);
-		Assert.True(menu.status.Ammo < 30);
+		Assert.Equal(25, left);
+		Assert.Equal(20, menu.status.Ammo);
 		menu.ReShoot();
 		Play(0.5f);
 		Assert.Equal(left, Launcher().AmmoIn);
