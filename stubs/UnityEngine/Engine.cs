@@ -13,7 +13,7 @@ namespace UnityEngine {
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static Dictionary<Object, float> destroys = new Dictionary<Object, float>();
 		static List<KeyValuePair<MonoBehaviour, IEnumerator>> routines = new List<KeyValuePair<MonoBehaviour, IEnumerator>>();
-		static Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
+		static Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
 		internal static List<T> Live<T>() {
 			return objects.Where(o => o.active).SelectMany(o => o.components.OfType<T>()).ToList();
@@ -30,7 +30,7 @@ namespace UnityEngine {
 					m.started = true;
 					Send(m, "Start");
 				}
-			foreach (MonoBehaviour m in Live<MonoBehaviour>()) if (m.started && m.isActiveAndEnabled) Send(m, "Update");
+			Broadcast("Update");
 			foreach (KeyValuePair<MonoBehaviour, IEnumerator> r in routines.ToArray()) {
 				WaitForSeconds wait = r.Value.Current as WaitForSeconds;
 				if (!r.Key || !r.Key.gameObject.active) routines.Remove(r);
@@ -41,7 +41,7 @@ namespace UnityEngine {
 				Object.Destroy(d.Key);
 			}
 			foreach (Component c in Live<Component>()) c.Step(Time.deltaTime);
-			foreach (MonoBehaviour m in Live<MonoBehaviour>()) if (m.started && m.isActiveAndEnabled) Send(m, "OnGUI");
+			Broadcast("OnGUI");
 			Input.pressed = KeyCode.None;
 			GUI.click = null;
 			if (Application.pending != null) {
@@ -72,12 +72,16 @@ namespace UnityEngine {
 			foreach (Transform child in o.transform.children.ToArray()) Awake(child.gameObject);
 		}
 
+		// To every started, active and enabled script.
+		static void Broadcast(string message) {
+			foreach (MonoBehaviour m in Live<MonoBehaviour>()) if (m.started && m.isActiveAndEnabled) Send(m, message);
+		}
+
 		// Messages are found by name, private or public, as Unity does.
 		static void Send(MonoBehaviour m, string message) {
 			MethodInfo method;
-			string key = m.GetType().FullName + "." + message;
-			if (!messages.TryGetValue(key, out method))
-				messages[key] = method = m.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+			if (!messages.TryGetValue((m.GetType(), message), out method))
+				messages[(m.GetType(), message)] = method = m.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
 			if (method != null && !m.destroyed) Safe(() => method.Invoke(m, null) == null);
 		}
 
