@@ -92,12 +92,14 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Fades to black, waits 4 seconds, then loads the End scene.
+	/// Fades to black, waits 4 seconds, then loads the End scene, keeping this object so the End
+	/// scene's FinalScoreMenu can read the run's score and wave.
 	/// </summary>
 	IEnumerator End()
 	{
 		GetComponent<Fadein>().FadeOut();
 		yield return new WaitForSeconds(4);
+		DontDestroyOnLoad(gameObject);
 		Application.LoadLevel("End");
 		GetComponent<Fadein>().FadeIn();
 	}

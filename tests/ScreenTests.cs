@@ -50,11 +50,18 @@ public class ScreenTests : World {
 	[InlineData("TRY AGAIN", "Demo")]
 	[InlineData("MAIN MENU", "Mainmenu")]
 	public void FinalScoreShowsScoreAndWaveAndEachButtonLeavesWithoutTheGameManager(string button, string level) {
-		GameManager gm = Active<GameManager>("GameManager");
-		Object.DontDestroyOnLoad(gm);
-		Active<FinalScoreMenu>("Final").skin = new GUISkin();
+		Status player = Active<Status>("Player");
+		GameObject go = Level.Make("GameManager");
+		GameManager gm = go.AddComponent<GameManager>();
+		gm.player = player;
+		go.AddComponent<Fadein>();
+		go.SetActive(true);
 		Engine.Frame(0.05f);
 		gm.AddScore(120);
+		player.ApplyDamage(500, Vector3.zero);
+		Play(4.1f);
+		Assert.Equal("End", Application.loadedLevelName);
+		Active<FinalScoreMenu>("Final").skin = new GUISkin();
 		Engine.Frame(0.05f);
 		Assert.Contains(GUI.drawn, d => d.text == "120");
 		Assert.Contains(GUI.drawn, d => d.text == "WAVE 1");
