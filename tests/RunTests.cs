@@ -18,10 +18,7 @@ public class RunTests : World {
 	[Fact]
 	public void PlayerDeathFadesOutAndLoadsEndFourSecondsLater() {
 		Status player = Active<Status>("Player");
-		GameObject go = Level.Make("GameManager");
-		go.AddComponent<GameManager>().player = player;
-		Fadein fade = go.AddComponent<Fadein>();
-		go.SetActive(true);
+		Fadein fade = Manager(player).GetComponent<Fadein>();
 		Play(1);
 		player.ApplyDamage(500, Vector3.zero);
 		Assert.Equal(0, player.hp);

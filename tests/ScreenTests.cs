@@ -51,11 +51,7 @@ public class ScreenTests : World {
 	[InlineData("MAIN MENU", "Mainmenu")]
 	public void FinalScoreShowsScoreAndWaveAndEachButtonLeavesWithoutTheGameManager(string button, string level) {
 		Status player = Active<Status>("Player");
-		GameObject go = Level.Make("GameManager");
-		GameManager gm = go.AddComponent<GameManager>();
-		gm.player = player;
-		go.AddComponent<Fadein>();
-		go.SetActive(true);
+		GameManager gm = Manager(player);
 		Engine.Frame(0.05f);
 		gm.AddScore(120);
 		player.ApplyDamage(500, Vector3.zero);

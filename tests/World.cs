@@ -48,6 +48,15 @@ public class World {
 		return component;
 	}
 
+	// A level's GameManager with its Fadein, tracking the player.
+	protected static GameManager Manager(Status player) {
+		GameObject go = Level.Make("GameManager");
+		go.AddComponent<GameManager>().player = player;
+		go.AddComponent<Fadein>();
+		go.SetActive(true);
+		return go.GetComponent<GameManager>();
+	}
+
 	// A body with health and a sphere collider; relay adds a DamageManager onto itself.
 	protected static Status Body(string tag, Vector3 at, bool relay = true) {
 		GameObject go = Level.Make(tag, null, tag);
