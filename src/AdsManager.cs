@@ -57,11 +57,12 @@ public class AdsManager : SingletonBehaviour<AdsManager>{
 	}
 
 	/// <summary>
-	/// The sender identifies which ad closed; only that slot is rebuilt, loaded again and
-	/// re-subscribed so it can be shown next time.
+	/// The sender identifies which ad closed; it is destroyed, and only that slot is rebuilt, loaded
+	/// again and re-subscribed so it can be shown next time.
 	/// </summary>
 	private void AdsClosed (object sender, System.EventArgs e){
 		Debug.Log ("Ads Close");
+		((InterstitialAd)sender).Destroy ();
 		if(object.ReferenceEquals(sender, gameOverAds)){
 			gameOverAds = new InterstitialAd(AdMobUnitIdForGameOver);
 			gameOverAds.LoadAd (adsReq);

@@ -27,7 +27,7 @@ public class Enemys : MonoBehaviour
 	public GameObject[] Guns;
 	private bool Shooting = false;
 	private int loopGun = 0;
-	private int lastindex = 0;
+	private int lastindex = -1;
 
 	private Animation ani;
 	private CharacterMotor motor;
@@ -294,9 +294,9 @@ public class Enemys : MonoBehaviour
 			loopGun = 0;
 		}
 
-		// A gun fires only when loopGun moves to a new index, and it advances only while the gun
-		// last fired has ammo.
-		if (lastindex != loopGun) {
+		// A gun fires when loopGun moves to a new index, a lone gun on every call, and loopGun
+		// advances only while the gun last fired has ammo.
+		if (lastindex != loopGun || Guns.Length == 1) {
 			lastindex = loopGun;
 			Guns[loopGun].gameObject.GetComponent<WeaponLauncher>().Shoot();
 		}

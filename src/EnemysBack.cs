@@ -97,8 +97,9 @@ public class EnemysBack : MonoBehaviour
 
 
 			// Animation speed follows distance moved since last frame, e.g. 0.05 units gives speed
-			// 0.1.
-			ani [runAnim].speed = moveDis*2;
+			// 0.1. A Sky enemy has no run state to set.
+			if (ani [runAnim] != null)
+				ani [runAnim].speed = moveDis*2;
 			if (moveDis > 0.1f)
 				ani.CrossFade (runAnim);
 			if (distance > attackDistance) {
@@ -154,7 +155,7 @@ public class EnemysBack : MonoBehaviour
 						RandomDirection();
 					}
 				}
-				aiTime = 0;
+				aiTime = Random.Range(50, 100);
 			}
 			break;
 		case AiType.Attacker:

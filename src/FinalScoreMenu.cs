@@ -26,8 +26,8 @@ public class FinalScoreMenu : MonoBehaviour {
 		if(skin)
 		GUI.skin = skin;
 		
-		// This dereferences skin even when the check above failed, so a skin must be assigned.
-		skin.label.alignment = TextAnchor.MiddleCenter;
+		// Without a skin of its own, the default skin in use is styled.
+		GUI.skin.label.alignment = TextAnchor.MiddleCenter;
 		
 GUI.Box(new Rect(0,Screen.height/2 - 120,Screen.width,220),"GAME OVER");
 			
@@ -35,17 +35,17 @@ GUI.Box(new Rect(0,Screen.height/2 - 120,Screen.width,220),"GAME OVER");
 		// either way.
 		if(gameManager)
 		{
-		skin.label.fontSize = 50;
+		GUI.skin.label.fontSize = 50;
 		GUI.Label(new Rect(Screen.width/2-250,Screen.height/2 - 65,500,80),gameManager.Score.ToString());
 		
-			skin.label.fontSize = 22;
+			GUI.skin.label.fontSize = 22;
 		GUI.Label(new Rect(Screen.width/2-250,Screen.height/2+10,500,50),"SCORE");		
 		
-			skin.label.fontSize = 22;
+			GUI.skin.label.fontSize = 22;
 		GUI.Label(new Rect(Screen.width/2-250,Screen.height/2+50,500,50),"WAVE "+gameManager.Wave.ToString());		
 		}
 		
-				skin.label.fontSize = 25;
+				GUI.skin.label.fontSize = 25;
 		if(GUI.Button(new Rect(Screen.width/2-150,Screen.height/2+120,300,40),"TRY AGAIN"))
 		{
 			AudioSource.PlayClipAtPoint(menuSound,Vector3.zero);
@@ -72,7 +72,7 @@ GUI.Box(new Rect(0,Screen.height/2 - 120,Screen.width,220),"GAME OVER");
 			Application.LoadLevel("Mainmenu");
 		}
 		
-		skin.label.fontSize = 14;
+		GUI.skin.label.fontSize = 14;
 		GUI.Label(new Rect(Screen.width/2-250,Screen.height-55,500,50),"Insect The Alien Shooter Starter Kit \n By Sample Author. www.sample-studio.example");
 	}
 }

@@ -20,7 +20,7 @@ public class GunShooter : MonoBehaviour {
 	bool Shooting;
 	bool Thrown;
 	int loopGun;
-	int lastindex;
+	int lastindex = -1;
 	
 	int startPower;
 	float startRate;

@@ -25,9 +25,9 @@ public class LabelText : MonoBehaviour {
 		
 		GUI.color = new Color(1, 1, 1, textalpha);
 	
-		skin.label.alignment = TextAnchor.MiddleCenter;
+		GUI.skin.label.alignment = TextAnchor.MiddleCenter;
 		
-		skin.label.fontSize = 25;
+		GUI.skin.label.fontSize = 25;
 		
 		if(textcenter != string.Empty)
 		{

@@ -128,8 +128,8 @@ public class MenuSystemSub: MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Escape toggles the pause menu, but only while hp is above 0.
-		if (Input.GetKeyDown(KeyCode.Escape) && player.hp > 0) {
+		// Escape toggles the pause menu, but only while playing with hp above 0.
+		if (Input.GetKeyDown(KeyCode.Escape) && player.hp > 0 && playing) {
 			OnPauseGame();
 		}
 		switch(typePanel) {

@@ -39,21 +39,23 @@ public class EnemyTests : World {
 		Assert.Equal(100, side.hp);
 	}
 
-	[Fact]
-	public void RifleFiresItsGunsInTurn() {
+	[Theory]
+	[InlineData(1)]
+	[InlineData(2)]
+	public void RifleFiresItsGunsInTurn(int guns) {
 		Enemys enemy = Spawn(new Vector3(0, 0, 5), 0);
 		enemy.enemyType = Enemys.eEnemyType.Rifle;
 		GameObject shot = Level.Make("EnemyBullet", null, "Enemy");
 		shot.AddComponent<Bullet>().hitTags = new string[] {"Player"};
 		shot.GetComponent<Bullet>().particleHits = new GameObject[0];
-		enemy.Guns = new GameObject[2];
-		for (int i = 0; i < 2; i++) {
+		enemy.Guns = new GameObject[guns];
+		for (int i = 0; i < guns; i++) {
 			enemy.Guns[i] = Level.Add<WeaponLauncher>("Rifle", enemy.gameObject).gameObject;
 			enemy.Guns[i].GetComponent<WeaponLauncher>().missile = shot;
 			enemy.Guns[i].transform.localPosition = Vector3.zero;
 		}
 		Play(1.5f);
-		Assert.True(enemy.Guns[0].GetComponent<WeaponLauncher>().AmmoIn < 30 && enemy.Guns[1].GetComponent<WeaponLauncher>().AmmoIn < 30);
+		Assert.All(enemy.Guns, gun => Assert.True(gun.GetComponent<WeaponLauncher>().AmmoIn < 30));
 		Assert.True(Player().hp < 100);
 	}
 
@@ -89,8 +91,11 @@ public class EnemyTests : World {
 		enemy.recondLength = 1000;
 		enemy.attackDistance = 1;
 		go.SetActive(true);
+		Engine.Frame(0.05f);
+		float goal = enemy.targetPosition.x;
 		Play(0.5f);
 		Assert.True(enemy.transform.position.z > 1);
+		Assert.Equal(goal, enemy.targetPosition.x);
 		go.transform.GetChild(0).GetComponent<Status>().hp = 0;
 		Engine.Frame(0.05f);
 		Vector3 at = enemy.transform.position;

@@ -117,6 +117,8 @@ public class RunTests : World {
 		menu.objWeapon.GetComponent<GunShooter>().Gun = new GameObject[2];
 		Engine.Frame(0.05f);
 		menu.Shoot();
+		Engine.Frame(0.05f);
+		Assert.Equal(29, first.AmmoIn);
 		Play(0.5f);
 		Assert.True(first.AmmoIn < 30 && second.AmmoIn < 30);
 		second.AmmoIn = 1;

@@ -10,7 +10,6 @@ public class ScreenTests : World {
 		MenuSystemSub menu = Level.Build();
 		GameUI hub = Level.Make("GameUI").AddComponent<GameUI>();
 		LabelText label = hub.gameObject.AddComponent<LabelText>();
-		label.skin = new GUISkin();
 		hub.gameObject.SetActive(true);
 		Engine.Frame(0.05f);
 		hub.ShowMessage("WAVE 2", 3);
@@ -37,7 +36,7 @@ public class ScreenTests : World {
 
 	[Fact]
 	public void MainMenuStartsTheGameAndOpensTheWebsite() {
-		Active<MenuUI>("Menu").skin = new GUISkin();
+		Active<MenuUI>("Menu");
 		StringWriter output = Capture();
 		Engine.Frame(0.05f);
 		Click("WEBSITE");
@@ -57,7 +56,7 @@ public class ScreenTests : World {
 		player.ApplyDamage(500, Vector3.zero);
 		Play(4.1f);
 		Assert.Equal("End", Application.loadedLevelName);
-		Active<FinalScoreMenu>("Final").skin = new GUISkin();
+		Active<FinalScoreMenu>("Final");
 		Engine.Frame(0.05f);
 		Assert.Contains(GUI.drawn, d => d.text == "120");
 		Assert.Contains(GUI.drawn, d => d.text == "WAVE 1");

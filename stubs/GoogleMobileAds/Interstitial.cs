@@ -18,6 +18,7 @@ namespace GoogleMobileAds.Api {
 
 		public void LoadAd(AdRequest request) { loaded = true; }
 		public bool IsLoaded() { return loaded; }
+		public void Destroy() { loaded = false; }
 
 		public void Show() {
 			Console.WriteLine("Interstitial ad shown: " + unitId);

@@ -74,7 +74,9 @@ namespace UnityEngine {
 	}
 
 	public static class GUI {
-		public static GUISkin skin;
+		// Unity's built-in skin is in use while none is set.
+		static GUISkin chosen, builtIn = new GUISkin();
+		public static GUISkin skin { get { return chosen ? chosen : builtIn; } set { chosen = value; } }
 		public static Color color;
 		public static List<(Rect rect, string text)> drawn = new List<(Rect rect, string text)>();
 
