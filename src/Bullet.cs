@@ -59,14 +59,14 @@ public class Bullet : MonoBehaviour {
 		// Effects are matched to tags by index; a hit whose tag is not listed falls back to the
 		// first effect.
 		if (particleHits.Length > 0 && hitTags.Length == particleHits.Length) {
-			int num = 0;
+			int index = 0;
 			for (int i = 0; i < hitTags.Length; i++) {
 				if(hit.collider.CompareTag(hitTags[i])){
-					num = i;
+					index = i;
 					break;
 				}
 			}
-			GameObject effectHit = Instantiate (particleHits[num], hit.point, Quaternion.identity) as GameObject;
+			GameObject effectHit = Instantiate (particleHits[index], hit.point, Quaternion.identity) as GameObject;
 
 			Destroy (effectHit, 1f);
 		}

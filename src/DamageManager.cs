@@ -12,9 +12,9 @@ public class DamageManager : MonoBehaviour
 	/// <summary>
 	/// Scales damage and knockback by DamageMult; ignored unless body has Status.
 	/// </summary>
-	public void ApplyDamage(float  damage, Vector3 velosity) {
+	public void ApplyDamage(float  damage, Vector3 velocity) {
 		if (body && body.GetComponent<Status>()) {
-			body.GetComponent<Status>().ApplyDamage(damage * DamageMult, velosity*DamageMult);
+			body.GetComponent<Status>().ApplyDamage(damage * DamageMult, velocity*DamageMult);
 		}
 	}
 

@@ -12,7 +12,7 @@ public class MenuSystemSub: MonoBehaviour {
 	public GameManager GM;
 	
 	public GameObject objWeapon;
-	private GunShooter Gun;
+	private GunShooter gunShooter;
 	private GameController GC;
 	
 	public GameObject[] panelInGame;
@@ -107,8 +107,8 @@ public class MenuSystemSub: MonoBehaviour {
 		// health bar.
 		startBarHP = objLive.width;
 		playing = true;
-		Gun = objWeapon.GetComponent<GunShooter>();
-		if (Gun) {
+		gunShooter = objWeapon.GetComponent<GunShooter>();
+		if (gunShooter) {
 			SetPerformance(GC.selGun);
 		}
 		
@@ -333,15 +333,15 @@ public class MenuSystemSub: MonoBehaviour {
 	}
 	
 	public void Shoot() {
-		Gun.SetShoot();
+		gunShooter.SetShoot();
 	}
 	
 	public void ReShoot() {
-		Gun.ReShoot();
+		gunShooter.ReShoot();
 	}
 	
 	public void Thrown() {
-		Gun.ThrownBomb ();
+		gunShooter.ThrownBomb ();
 	}
 	
 	// --------------------------------------------------------------------* MainMenu   
@@ -547,7 +547,7 @@ public class MenuSystemSub: MonoBehaviour {
 				objCoolDown.transform.GetChild(i).GetChild(0).gameObject.SetActive(true);
 			}
 		}
-		Gun.SetPerformanceGun(GC.selGun);
+		gunShooter.SetPerformanceGun(GC.selGun);
 	}
 
 	private void ResetPerformance() {

@@ -14,7 +14,7 @@ public class Status : MonoBehaviour {
 	/// <summary>
 	/// hp never drops below 0.
 	/// </summary>
-	public void ApplyDamage(float damage, Vector3 velosity) {
+	public void ApplyDamage(float damage, Vector3 velocity) {
 		hp -= (int)damage;
 		if (hp < 0) {
 			hp = 0;
