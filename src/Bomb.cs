@@ -23,7 +23,7 @@ public class Bomb : MonoBehaviour {
 		yield return new WaitForSeconds (time);
 		Vector3 origin = transform.position;
 		Collider[] colliders = Physics.OverlapSphere(origin, radius);
-		GameObject particle = Instantiate(particleBomb, transform.position, Quaternion.identity) as GameObject;
+		Instantiate(particleBomb, transform.position, Quaternion.identity);
 
 		foreach (Collider hit in colliders)
 		{

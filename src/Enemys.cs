@@ -80,7 +80,7 @@ public class Enemys : MonoBehaviour
 			this.tag = "DeadBug";
 
 			if (particleDestroy) {
-				GameObject bodyDie = Instantiate(particleDestroy, this.transform.position, Quaternion.identity) as GameObject;
+				Instantiate(particleDestroy, this.transform.position, Quaternion.identity);
 			}
 
 			if (enemyType != eEnemyType.Protector) {
